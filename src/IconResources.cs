@@ -4,6 +4,8 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Markup;
+using System.Windows.Media;
 
 
 namespace CrashReport
@@ -74,6 +76,36 @@ namespace CrashReport
             if (_StreamNameDict.TryGetValue(name, out stream_name))
                  stream = _Assembly.GetManifestResourceStream(stream_name);
             return stream;
+        }
+
+        /// <summary>
+        /// Loads the icon for the full key once and keeps it. A color code (#AARRGGBB) paints the
+        /// Stroke of its Path or the Foreground of its TextBlock.
+        /// </summary>
+        internal Viewbox GetViewbox(string key, string colorcode = null)
+        {
+            Viewbox viewbox = null;
+
+            if (_DrawingViewboxs.TryGetValue(key, out viewbox))
+                return viewbox;
+
+            using (var stream = GetStream(key))
+            {
+                viewbox = (Viewbox)XamlReader.Load(stream);
+            }
+
+            if (colorcode != null)
+            {
+                var brush = (Brush)new BrushConverter().ConvertFromString(colorcode);
+
+                if (viewbox.Child is System.Windows.Shapes.Path path)
+                    path.Stroke = brush;
+                else if (viewbox.Child is TextBlock text)
+                    text.Foreground = brush;
+            }
+
+            _DrawingViewboxs.Add(key, viewbox);
+            return viewbox;
         }
     }
 }

@@ -1,0 +1,12 @@
+namespace CrashReport.ViewModel
+{
+    public enum ReportState
+    {
+        Idle,
+        Creating,
+        Canceling,
+        Complated,
+        ComplatedCancel,
+        ErrorFailure,
+    }
+}
